@@ -102,7 +102,7 @@ namespace UnityEngine {
 		public Texture2D (int width, int height) { this.width = width; this.height = height; }
 	}
 
-	public enum TextureWrapMode { Repeat, Clamp }
+	public enum TextureWrapMode { Repeat }
 
 	public class Material : Object {
 		public Texture mainTexture;
@@ -412,18 +412,18 @@ namespace UnityEngine {
 				if (!component.gameObject.activeSelf || component is Behaviour b && !b.enabled || message == "Start" && component.started)
 					continue;
 				component.started = true;
-				Call (component.gameObject, component, message);
+				Call (component, message);
 			}
 		}
 
-		static void Call (GameObject target, Component component, string message, params object[] args) {
-			if (target.activeSelf)
+		static void Call (Component component, string message, params object[] args) {
+			if (component.gameObject.activeSelf)
 				component.GetType ().GetMethod (message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke (component, args);
 		}
 
 		static void Tell (Collider2D to, string message, object arg) {
 			foreach (var component in to.gameObject.components.ToList ())
-				Call (to.gameObject, component, message, arg);
+				Call (component, message, arg);
 		}
 
 		/// <summary>
