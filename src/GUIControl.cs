@@ -232,16 +232,18 @@ public class GUIControl : MonoBehaviour {
 				// Play clickSound
 				audio.PlayOneShot (clickSound);
 
-				// Authenticate the user first
-				Social.localUser.Authenticate (OnAuth);
+				// Authenticate the user first; the score is posted once it answers
+				Social.localUser.Authenticate ((bool success) => {
+					OnAuth (success);
 
-				// Post the score
-				Social.ReportScore (PlayerPrefs.GetInt ("highscore"),
-				                    "YOUR_LEADERBOARD_ID",
-				                    OnAuth);
+					// Post the score
+					Social.ReportScore (PlayerPrefs.GetInt ("highscore"),
+					                    "YOUR_LEADERBOARD_ID",
+					                    OnAuth);
 
-				// Show the Leaderboard
-				((PlayGamesPlatform)Social.Active).ShowLeaderboardUI ("YOUR_LEADERBOARD_ID");
+					// Show the Leaderboard
+					((PlayGamesPlatform)Social.Active).ShowLeaderboardUI ("YOUR_LEADERBOARD_ID");
+				});
 			}
 		}
 	}

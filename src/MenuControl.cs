@@ -149,16 +149,18 @@ public class MenuControl : MonoBehaviour {
 			// Play clickSound
 			audio.PlayOneShot (clickSound);
 
-			// Authenticate the user
-			Social.localUser.Authenticate (OnAuth);
+			// Authenticate the user; the score is posted once it answers
+			Social.localUser.Authenticate ((bool success) => {
+				OnAuth (success);
 
-			// Post the score
-			Social.ReportScore (PlayerPrefs.GetInt ("highscore"),
-			                    "YOUR_LEADERBOARD_ID",
-			                    OnPostScore);
-			
-			// Show the LeaderboardUI
-			((PlayGamesPlatform)Social.Active).ShowLeaderboardUI ("YOUR_LEADERBOARD_ID");
+				// Post the score
+				Social.ReportScore (PlayerPrefs.GetInt ("highscore"),
+				                    "YOUR_LEADERBOARD_ID",
+				                    OnPostScore);
+				
+				// Show the LeaderboardUI
+				((PlayGamesPlatform)Social.Active).ShowLeaderboardUI ("YOUR_LEADERBOARD_ID");
+			});
 		}
 
 		// If the username is clicked

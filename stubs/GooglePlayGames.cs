@@ -1,6 +1,7 @@
 // Stand-in for the Play Games plug-in, a sign-in service: Activate makes it Social.Active; sign-in
 // succeeds only when the setting PLAY_GAMES_ACCOUNT names the device's account; scores and achievements
-// are kept in memory for the signed-in player. Like the service, it answers on the next frame.
+// are kept in memory for the signed-in player, and a call made while nobody is signed in is refused. Like
+// the service, it answers on the next frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,22 +50,24 @@ namespace GooglePlayGames {
 		}
 
 		public void ReportScore (long score, string board, Action<bool> callback) {
+			var player = account;
 			Engine.Later (() => {
-				if (authenticated)
-					players[account].scores[board] = Math.Max (score, players[account].scores.GetValueOrDefault (board));
-				callback (authenticated);
+				if (player != null)
+					players[player].scores[board] = Math.Max (score, players[player].scores.GetValueOrDefault (board));
+				callback (player != null);
 			});
 		}
 
 		public void ReportProgress (string achievement, double progress, Action<bool> callback) {
+			var player = account;
 			Engine.Later (() => {
-				if (authenticated) {
-					var achievements = players[account].achievements;
+				if (player != null) {
+					var achievements = players[player].achievements;
 					if (progress >= 100 && achievements.GetValueOrDefault (achievement) < 100)
 						Console.WriteLine ("achievement " + achievement + " unlocked");
 					achievements[achievement] = Math.Max (progress, achievements.GetValueOrDefault (achievement));
 				}
-				callback (authenticated);
+				callback (player != null);
 			});
 		}
 
@@ -72,7 +75,8 @@ namespace GooglePlayGames {
 		/// Prints the board, best first, or that nobody is signed in
 		/// </summary>
 		public void ShowLeaderboardUI (string board) {
-			Engine.Later (() => Console.WriteLine ("leaderboard " + board + ": " + (!authenticated ? "nobody is signed in"
+			var player = account;
+			Engine.Later (() => Console.WriteLine ("leaderboard " + board + ": " + (player == null ? "nobody is signed in"
 				: string.Join (", ", players.Where (p => p.Value.scores.ContainsKey (board)).OrderByDescending (p => p.Value.scores[board])
 					.Select (p => p.Key + " " + p.Value.scores[board])))));
 		}

@@ -95,7 +95,6 @@ public class LevelTests : Play {
 
 	[Fact]
 	public void DeathStopsTheSceneShowsTheBoardAndRestartBeginsAFreshRun () {
-		Environment.SetEnvironmentVariable ("PLAY_GAMES_ACCOUNT", "player");
 		Level ();
 		Engine.Wait (1);
 		Break ();
@@ -112,8 +111,9 @@ public class LevelTests : Play {
 		Assert.DoesNotContain (Engine.draws, d => d.StartsWith ("button"));
 		Engine.Wait (1);
 		Assert.Contains ("button rank (624, 206, 120, 90)", Engine.draws);
+		Environment.SetEnvironmentVariable ("PLAY_GAMES_ACCOUNT", "player");
 		Tap (680, 250);
-		Engine.Frame ();
+		Engine.Wait (0.04f);
 		Assert.Contains ("player 1", Output);
 		Tap (100, 250);
 		Engine.Frame ();

@@ -53,12 +53,13 @@ public class MenuTests : Play {
 	}
 
 	[Fact]
-	public void RankPostsTheHighscoreAndShowsTheLeaderboard () {
-		Environment.SetEnvironmentVariable ("PLAY_GAMES_ACCOUNT", "ranker");
+	public void RankSignsInPostsTheHighscoreAndShowsTheLeaderboard () {
 		PlayerPrefs.SetInt ("highscore", 12);
 		Load ("menu");
-		Tap (560, 250);
 		Engine.Frame ();
+		Environment.SetEnvironmentVariable ("PLAY_GAMES_ACCOUNT", "ranker");
+		Tap (560, 250);
+		Engine.Wait (0.04f);
 		Assert.Contains ("sound click\nTrue\nTrue\nleaderboard YOUR_LEADERBOARD_ID: ", Output);
 		Assert.Contains ("ranker 12", Output);
 	}
