@@ -88,7 +88,7 @@ public class Egg : MonoBehaviour {
 
 	void Fall(){
 		if(isFalling){
-			gameObject.transform.Translate((jumpSpeed * Time.deltaTime * Vector2.up));
+			gameObject.transform.Translate(jumpSpeed * Time.deltaTime * Vector2.up);
 
 			jumpSpeed 	-= gravityForce * Time.deltaTime;
 

@@ -33,7 +33,6 @@ public class Obstacle : MonoBehaviour {
 
     void AutoMove()
     {
-        Vector3 translate = (speed * Time.deltaTime * Vector3.left);
-        transform.Translate(translate);
+        transform.Translate(speed * Time.deltaTime * Vector3.left);
     }
 }

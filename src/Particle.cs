@@ -69,8 +69,7 @@ public class Particle : MonoBehaviour {
 
     void Simulate()
     {     
-        Vector3 translate = (xSpeed * Vector3.right + ySpeed*Vector3.up) * Time.deltaTime;
-        transform.Translate(translate);
+        transform.Translate((xSpeed * Vector3.right + ySpeed*Vector3.up) * Time.deltaTime);
         ySpeed -= tmpGrav * Time.deltaTime;
     }
 }
