@@ -324,8 +324,7 @@ public class GUIControl : MonoBehaviour {
 		panelRect = new Rect (0.275f * Screen.width, 0.13f * Screen.height + 0.35f * ratio * Screen.width,
 		                      0.45f * Screen.width, 0.8f * Screen.height - 0.7f * ratio * Screen.width);
 		// Shares the panel rectangle exactly, so the "/" is laid out against the whole panel.
-		finalScoreRect = new Rect (0.275f * Screen.width, 0.13f * Screen.height + 0.35f * ratio * Screen.width,
-		                           0.45f * Screen.width, 0.8f * Screen.height - 0.7f * ratio * Screen.width);
+		finalScoreRect = panelRect;
 		
 		// Starts at the screen centre, which is also the panel's midline (0.275 + 0.225 = 0.5).
 		bestScoreRect = new Rect (Screen.width / 2, 0.13f * Screen.height + 0.35f * ratio * Screen.width,
